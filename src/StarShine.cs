@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Triggers the "blink" animation repeatedly, with the first delay and the repeat interval each
+/// drawn once from offset ± randomRange.
+/// </summary>
+public class StarShine : MonoBehaviour
+{
+    [SerializeField] public float randomRange = 0;
+    [SerializeField] private float offset = 10f;
+    private Animator anim;   
+
+    void Awake()
+    {
+        anim = GetComponent<Animator>();
+        anim.enabled = false;
+
+        InvokeRepeating("inv_Play", Random.Range(offset - randomRange, offset + randomRange), Random.Range(offset - randomRange, offset + randomRange));
+    }
+
+    void inv_Play()
+    {
+        anim.enabled = true;
+        anim.Play("blink", -1, 0);
+    }
+
+    void OnDisable()
+    {
+        // Speed stays zero after re-enabling, and the InvokeRepeating in Awake is not scheduled
+        // again.
+        anim.speed = 0;
+        CancelInvoke("inv_Play");
+    }
+}
