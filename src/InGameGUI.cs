@@ -904,13 +904,11 @@ public class InGameGUI : MonoBehaviour
 		levelCompletedRatings_table.Reposition();
 		
 		// Completing a level unlocks the next one before the save at the end of this method
-		// persists it.
-		if( GameManager.manager.levelLockStates[GameManager.manager.gameLevelIndex + 1] == true ) {
+		// persists it. The last level has no next one.
+		if( GameManager.manager.gameLevelIndex + 1 < GameManager.manager.levelLockStates.Length && GameManager.manager.levelLockStates[GameManager.manager.gameLevelIndex + 1] == true ) {
 			GameManager.manager.levelLockStates[GameManager.manager.gameLevelIndex + 1] = false;
 		}
 		
-		// Bounds check for the ratings array only; the unlock write above indexes gameLevelIndex +
-		// 1 without any such check.
 		if( GameManager.manager.gameLevelIndex < GameManager.manager.levelRatings.Length) {
 			if( GameManager.manager.levelRatings[GameManager.manager.gameLevelIndex] < rating ) {
 				// Keeps the best rating ever reached: a replay that scores lower never lowers the

@@ -9,15 +9,6 @@ public class TapToContinue : MonoBehaviour
 	[SerializeField]
 	private string m_Function;
 
-	void Awake()
-	{
-		if(!GameManager.manager) return;
-
-		// Awake and OnEnable both subscribe, so a live object can hold two subscriptions and run
-		// the handler twice per click.
-		m_VRInput.OnClick += HandleVRClick;
-	}
-
 	void OnEnable()
 	{
 		m_VRInput.OnClick += HandleVRClick;
