@@ -1,0 +1,167 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The rules, branches and error paths the jobs rest on.
+/// </summary>
+public class RuleTests
+{
+	static void CompleteAfter(float seconds, int stars, int crashes)
+	{
+		Scenes.Get<InGameGUI>("GUI").OnPlayPressed();
+		Host.Run(seconds);
+		GameManager.manager.stars = stars;
+		GameManager.manager.crashes = crashes;
+		GameManager.manager.LevelCompleted(0);
+		Host.Run(3f);
+	}
+
+	static Color Colour(string label) { return Scenes.Get<UILabel>(label).color; }
+
+	[Fact]
+	public void RatingTargetsAreMetAtTheirEdgesAndMissedJustPast()
+	{
+		Scenes.Boot();
+		Scenes.Goto(5);
+		// 40.9 s floors to the 40 s target; exactly the stars wanted and the crashes allowed.
+		CompleteAfter(40.9f, 5, 0);
+		Assert.True(Scenes.Get("rating_star_3").activeSelf);
+		Assert.Equal("00:40", Scenes.Get<UILabel>("level_complete_time_player").text);
+
+		GameManager.manager.ReloadLevel();
+		Host.Run(1.2f);
+		CompleteAfter(41.1f, 5, 1);
+		Assert.True(Scenes.Get("rating_star_1").activeSelf);
+		Assert.False(Scenes.Get("rating_star_2").activeSelf);
+		Assert.Equal(0.88f, Colour("level_complete_time_player").r);
+		Assert.Equal(0.88f, Colour("level_complete_crashes_player").r);
+		Assert.Equal(1f, Colour("level_complete_stars_count_player").r);
+	}
+
+	[Fact]
+	public void CompletingTheLastLevelSavesItsRating()
+	{
+		GameManager manager = Scenes.Boot();
+		Scenes.Goto(14);
+		manager.LevelCompleted(0);
+		Host.Run(0.1f);
+
+		Assert.True(Scenes.Get("level_completed_panel").activeSelf);
+		Assert.True(manager.levelRatings[9] > 0);
+		Assert.Equal(manager.levelRatings[9], Scenes.Saved("levelRating_9"));
+		Assert.DoesNotContain("Exception", Scenes.Log.ToString());
+	}
+
+	[Fact]
+	public void HeartsKeepTheirStateWhenTheShieldMapsOutsideTheirRange()
+	{
+		GameManager manager = Scenes.Boot();
+		Scenes.Goto(5);
+		Renderer second = Scenes.Get<Renderer>("heart_2");
+
+		manager.shield = 70;
+		manager.UpdateHearts(false);
+		Assert.Equal("heart_on", second.material.name);
+		manager.shield = 40;
+		manager.UpdateHearts(false);
+		Assert.Equal("heart_off", second.material.name);
+		// 150 of 100 maps to 4.5 hearts, which no case matches.
+		manager.shield = 150;
+		manager.UpdateHearts(false);
+		Assert.Equal("heart_off", second.material.name);
+	}
+
+	[Fact]
+	public void MineAndDynamiteRespawnAwayFromTheLanderBesideThem()
+	{
+		Scenes.Boot();
+		Scenes.LevelExtra = () => {
+			GameObject target = Scenes.At(Scenes.Obj("Target").transform, 50, 0).gameObject;
+			Scenes.Obj("broken_pieces", target).SetActive(false);
+			MineNew mine = Scenes.At(Scenes.Obj("Mine").AddComponent<MineNew>(), 0, 0);
+			mine.gameObject.AddComponent<Rigidbody>().useGravity = false;
+			Scenes.Obj("spikes", mine.gameObject);
+			Scenes.Sphere<Transform>("mine_collider", 0, 0, 0.5f, false, mine.gameObject);
+			mine.p_explosion = Scenes.Obj("MineExplosion");
+			mine.objectToDestroy = target;
+			Dynamite dynamite = Scenes.At(Scenes.Obj("Dynamite").AddComponent<Dynamite>(), -2, 0);
+			dynamite.gameObject.AddComponent<Rigidbody>().useGravity = false;
+			Scenes.Obj("Particles", dynamite.gameObject);
+			Scenes.Sphere<Transform>("Dynamite_collider", -2, 0, 0.3f, false, dynamite.gameObject);
+			dynamite.p_explosion = mine.p_explosion;
+			dynamite.objectToDestroy = target;
+		};
+		Scenes.Goto(5);
+		Scenes.Get<Rigidbody>("Lander").isKinematic = true;
+		Scenes.Get("Lander").transform.position = new Vector3(-1, 0, 0);
+
+		Scenes.Get<MineNew>("Mine").Explode();
+		Scenes.Get<Dynamite>("Dynamite").Explode();
+		Host.Run(0.1f);
+		Assert.False(Scenes.Get("Mine").activeSelf);
+		Assert.False(Scenes.Get("Dynamite").activeSelf);
+
+		Host.Run(2f);
+		Assert.True(Scenes.Get("Mine").activeSelf);
+		Assert.Equal(4, Scenes.Get("Mine").transform.position.x);
+		Assert.True(Scenes.Get("Dynamite").activeSelf);
+		Assert.Equal(-6, Scenes.Get("Dynamite").transform.position.x);
+	}
+
+	[Fact]
+	public void CheckpointWaitsUntilItsRequiredObjectIsDestroyed()
+	{
+		GameManager manager = Scenes.Boot();
+		Scenes.LevelExtra = () => {
+			GameObject point = Scenes.At(Scenes.Obj("Checkpoint1").transform, 10, 0).gameObject;
+			Scenes.Sphere<Checkpoint>("trigger", 10, 0, 1, true, point).optionalRequiredDestroyed = Scenes.Obj("Gate");
+			Scenes.At(Scenes.Obj("spawn", point).transform, 10, 2);
+		};
+		Scenes.Goto(5);
+		Transform ship = Scenes.Get("Lander").transform;
+		ship.GetComponent<Rigidbody>().isKinematic = true;
+		Vector3 start = manager.checkpoint;
+
+		ship.position = new Vector3(10, 0, 0);
+		Host.Run(0.1f);
+		Assert.Equal(start, manager.checkpoint);
+
+		Object.Destroy(Scenes.Get("Gate"));
+		ship.position = Vector3.zero;
+		Host.Run(0.1f);
+		ship.position = new Vector3(10, 0, 0);
+		Host.Run(0.1f);
+		Assert.Equal(new Vector3(10, 2, 0), manager.checkpoint);
+	}
+
+	[Fact]
+	public void UpdateManagerFallsBackToFifteenCallsWithoutAFrameRate()
+	{
+		Scenes.Boot(manager => manager.fpsAux = 0);
+		Scenes.LevelExtra = JobTests.Ambient;
+		Scenes.Goto(5);
+		float angle = Scenes.Get("Rotator").transform.eulerAngles.z;
+		Host.Run(1f);
+
+		Assert.InRange(Scenes.Get("Rotator").transform.eulerAngles.z - angle, 80f, 100f);
+	}
+
+	[Fact]
+	public void StarSequenceWrapsToItsStartAfterTheLastNote()
+	{
+		Scenes.Boot();
+		// Level 4 plays the second sequence: C4 C4 G4 G4 A4 A4 G4 F4 F4 E4 E4 D4 D4 C4.
+		Scenes.Goto(8);
+		int before = Scenes.Log.ToString().Length;
+		for (int i = 0; i < 17; i++) StarsSequenceSFXManager.Instance.PlayNextInSequene();
+
+		List<string> notes = new List<string>();
+		foreach (Match m in Regex.Matches(Scenes.Log.ToString().Substring(before), @"\[sound\] (\S+)")) notes.Add(m.Groups[1].Value);
+		Assert.Equal("29_G4", notes[2]);
+		Assert.Equal("22_C4", notes[13]);
+		Assert.Equal("22_C4", notes[14]);
+		Assert.Equal("29_G4", notes[16]);
+	}
+}
