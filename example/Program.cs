@@ -14,7 +14,6 @@ public static class Program
 
 	public static void Main()
 	{
-		Host.Reset();
 		Host.AddScene(SceneNames[0], BuildBootScene);
 		for (int i = 1; i < SceneNames.Length; i++)
 		{
@@ -50,7 +49,5 @@ public static class Program
 		Host.Set(musicManager, "m_AudioSource", music.AddComponent<AudioSource>());
 		Host.Set(musicManager, "m_MenuClip", new AudioClip { name = "menu_music" });
 		Host.Set(musicManager, "m_InGameClip", new AudioClip { name = "ingame_music" });
-
-		Debug.Log("[scene] Boot built");
 	}
 }

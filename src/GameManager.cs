@@ -120,14 +120,6 @@ public class GameManager : MonoBehaviour
 		SceneManager.sceneLoaded += OnSceneLoaded;
 	}
 
-	void OnDestroy()
-	{
-		if (manager == this)
-		{
-			SceneManager.sceneLoaded -= OnSceneLoaded;
-		}
-	}
-
 	/**************************************/
 	// SAVED DATA
 

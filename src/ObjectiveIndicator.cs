@@ -7,7 +7,6 @@ using UnityEngine;
 public class ObjectiveIndicator : MonoBehaviour
 {
 	private TweenScale scaleTween;
-	private bool isEnabled = true;
 	private bool pulseOut;
 
 	void Awake()
@@ -17,10 +16,8 @@ public class ObjectiveIndicator : MonoBehaviour
 
 	public bool IsEnabled
 	{
-		get { return isEnabled; }
 		set
 		{
-			isEnabled = value;
 			foreach (Transform child in transform)
 			{
 				child.gameObject.SetActive(value);

@@ -233,23 +233,13 @@ public class JobTests
 		Assert.Equal(3, ship.position.x, 2);
 	}
 
-	static MineNew Mine(string name, float x)
-	{
-		MineNew mine = Scenes.At(Scenes.Obj(name).AddComponent<MineNew>(), x, 0);
-		mine.gameObject.AddComponent<Rigidbody>().useGravity = false;
-		Scenes.Obj("spikes", mine.gameObject);
-		Scenes.Sphere<Transform>("mine_collider", x, 0, 0.5f, false, mine.gameObject);
-		mine.p_explosion = Scenes.Obj("MineExplosion");
-		return mine;
-	}
-
 	[Fact]
 	public void ExplodingMineChainsBreaksGlassAndDamagesTheShip()
 	{
 		GameManager manager = Scenes.Boot();
 		Scenes.LevelExtra = () => {
-			Mine("MineA", 4);
-			Mine("MineB", 8);
+			Scenes.Mine("MineA", 4);
+			Scenes.Mine("MineB", 8);
 			GameObject glass = Scenes.Obj("Glass");
 			Scenes.Sphere<GlassPlatform>("unbroken_glass", 4, 5, 1, true, glass);
 			Scenes.Obj("broken_pieces", glass).SetActive(false);
@@ -448,7 +438,7 @@ public class JobTests
 	public void UpdateManagerTurnsSwaysAndAttracts()
 	{
 		Scenes.Boot();
-		Scenes.LevelExtra = Ambient;
+		Scenes.LevelExtra = Scenes.Ambient;
 		Scenes.Goto(5);
 		float angle = Scenes.Get("Rotator").transform.eulerAngles.z;
 		Host.Run(1f);
@@ -456,19 +446,6 @@ public class JobTests
 		Assert.InRange(Scenes.Get("Rotator").transform.eulerAngles.z - angle, 80f, 100f);
 		Assert.NotEqual(0, Scenes.Get("Swayer").transform.localPosition.y);
 		Assert.True(Vector3.Distance(Scenes.Get("Attracted").transform.position, Scenes.Get("Magnet").transform.position) < 0.1f);
-	}
-
-	// A rotator, a sine mover and an object near the attracting target, on one update manager.
-	public static void Ambient()
-	{
-		MultiUpdateManager updater = Scenes.Obj("Updater").AddComponent<MultiUpdateManager>();
-		Host.Set(updater, "m_moveTowardsLanderTarget", Scenes.At(Scenes.Obj("Magnet").transform, 20, 0));
-		Scenes.Obj("Rotator").AddComponent<RotateThreeAxis>().z = 90;
-		SineMove sine = Scenes.Obj("Swayer").AddComponent<SineMove>();
-		sine.amplitude_y = 1;
-		sine.frequency_y = 1;
-		MoveTowardsLander attracted = Scenes.At(Scenes.Obj("Attracted").AddComponent<MoveTowardsLander>(), 22, 0);
-		attracted.gameObject.AddComponent<Rigidbody>().useGravity = false;
 	}
 
 	[Fact]

@@ -80,11 +80,7 @@ public class RuleTests
 		Scenes.LevelExtra = () => {
 			GameObject target = Scenes.At(Scenes.Obj("Target").transform, 50, 0).gameObject;
 			Scenes.Obj("broken_pieces", target).SetActive(false);
-			MineNew mine = Scenes.At(Scenes.Obj("Mine").AddComponent<MineNew>(), 0, 0);
-			mine.gameObject.AddComponent<Rigidbody>().useGravity = false;
-			Scenes.Obj("spikes", mine.gameObject);
-			Scenes.Sphere<Transform>("mine_collider", 0, 0, 0.5f, false, mine.gameObject);
-			mine.p_explosion = Scenes.Obj("MineExplosion");
+			MineNew mine = Scenes.Mine("Mine", 0);
 			mine.objectToDestroy = target;
 			Dynamite dynamite = Scenes.At(Scenes.Obj("Dynamite").AddComponent<Dynamite>(), -2, 0);
 			dynamite.gameObject.AddComponent<Rigidbody>().useGravity = false;
@@ -140,7 +136,7 @@ public class RuleTests
 	public void UpdateManagerFallsBackToFifteenCallsWithoutAFrameRate()
 	{
 		Scenes.Boot(manager => manager.fpsAux = 0);
-		Scenes.LevelExtra = JobTests.Ambient;
+		Scenes.LevelExtra = Scenes.Ambient;
 		Scenes.Goto(5);
 		float angle = Scenes.Get("Rotator").transform.eulerAngles.z;
 		Host.Run(1f);

@@ -129,6 +129,28 @@ public static class Scenes
 	/**************************************/
 	// THE SCENES
 
+	public static MineNew Mine(string name, float x)
+	{
+		MineNew mine = At(Obj(name).AddComponent<MineNew>(), x, 0);
+		mine.gameObject.AddComponent<Rigidbody>().useGravity = false;
+		Obj("spikes", mine.gameObject);
+		Sphere<Transform>("mine_collider", x, 0, 0.5f, false, mine.gameObject);
+		mine.p_explosion = Obj("MineExplosion");
+		return mine;
+	}
+
+	// A rotator, a sine mover and an object near the attracting target, on one update manager.
+	public static void Ambient()
+	{
+		MultiUpdateManager updater = Obj("Updater").AddComponent<MultiUpdateManager>();
+		Host.Set(updater, "m_moveTowardsLanderTarget", At(Obj("Magnet").transform, 20, 0));
+		Obj("Rotator").AddComponent<RotateThreeAxis>().z = 90;
+		SineMove sine = Obj("Swayer").AddComponent<SineMove>();
+		sine.amplitude_y = 1;
+		sine.frequency_y = 1;
+		At(Obj("Attracted").AddComponent<MoveTowardsLander>(), 22, 0).gameObject.AddComponent<Rigidbody>().useGravity = false;
+	}
+
 	static void Controls(GameObject parent)
 	{
 		GameObject tilt = Obj("control_tilt", parent, "control_tilt");

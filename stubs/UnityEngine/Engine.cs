@@ -90,7 +90,7 @@ namespace UnityEngine
 			bool more;
 			try { more = c.routine.MoveNext(); }
 			catch (Exception e) { Debug.LogException(e); more = false; }
-			if (!more) { c.done = true; coroutines.Remove(c); return; }
+			if (!more) { coroutines.Remove(c); return; }
 			object y = c.routine.Current;
 			c.endOfFrame = y is WaitForEndOfFrame;
 			c.resumeTime = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).seconds : 0;

@@ -333,7 +333,6 @@ namespace UnityEngine
 		internal int resumeFrame;
 		internal float resumeTime;
 		internal bool endOfFrame;
-		internal bool done;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; this.routine = routine; }
 	}
