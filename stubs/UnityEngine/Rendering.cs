@@ -54,7 +54,6 @@ namespace UnityEngine
 		public void SetTexture(string name, Texture value) { textures[name] = value; }
 		public void SetTextureOffset(int id, Vector2 value) { SetTextureOffset(Shader.Name(id), value); }
 		public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
-		public Vector2 GetTextureOffset(string name) { return offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero; }
 		public Color GetColor(int id) { return GetColor(Shader.Name(id)); }
 		public Color GetColor(string name) { return colors.TryGetValue(name, out Color c) ? c : Color.white; }
 		public void SetColor(int id, Color value) { SetColor(Shader.Name(id), value); }
@@ -98,7 +97,6 @@ namespace UnityEngine
 		readonly Vector3[] positions = new Vector3[2];
 
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public Vector3 GetPosition(int index) { return positions[index]; }
 	}
 
 	public class TextMesh : Component
