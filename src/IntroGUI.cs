@@ -190,6 +190,10 @@ public class IntroGUI : MonoBehaviour
 		
 		// show tutorial when choosing buttons controls
 		tutorialButtons.SetActive( true );
+		// set to true - played once, dont show again in future
+		GameManager.manager.tutorialHasPlayed = true;
+		PlayerPrefs.SetInt( "tutorialHasPlayed", Utils.BoolToInt( GameManager.manager.tutorialHasPlayed ) );
+		PlayerPrefs.Save();
 	}
 	
 	public void ShowTiltTutorial( float afterTime = 0 )
@@ -561,9 +565,9 @@ public class IntroGUI : MonoBehaviour
 	public void onButtonsControlSelected()
 	{
 		AudioController.Play( "click" );
+		HideControlSelection( 0.1f );
+		ShowButtonsTutorial( 2 );
 		
-		// Unlike tilt and slide, no tutorial is queued here; only the type is stored and the
-		// lander swapped.
 		GameManager.manager.mobileControlType = (int)MobileControlType.BUTTONS;
 
 		PlayerPrefs.SetInt( "mobileControlType", GameManager.manager.mobileControlType );

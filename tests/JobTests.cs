@@ -90,6 +90,30 @@ public class JobTests
 	}
 
 	[Fact]
+	public void ChoosingButtonsShowsItsButtonsAndOverlayAndSavesIt()
+	{
+		GameManager manager = Scenes.Boot(settings => settings.isMobileVersion = true);
+		Scenes.Get<IntroPlatform>("IntroPlatform").launch();
+		Host.Run(2f);
+
+		Scenes.Get<IntroGUI>("IntroGUI").onButtonsControlSelected();
+		Host.Run(2.5f);
+
+		Assert.False(Scenes.Get("tutorial_control_selection").activeSelf);
+		Assert.True(Scenes.Get("tutorial_buttons").activeSelf);
+		Assert.True(Scenes.Get("input_thrust").activeInHierarchy);
+		Assert.True(Scenes.Get("input_left").activeInHierarchy);
+		Assert.True(Scenes.Get("input_right").activeInHierarchy);
+		Assert.False(Scenes.Get("control_touch").activeSelf);
+		Assert.NotNull(manager.inputKeyThrust_button);
+		Assert.Equal(2, Scenes.Saved("mobileControlType"));
+		Assert.Equal(1, Scenes.Saved("tutorialHasPlayed"));
+		int seen = Scenes.Log.ToString().Length;
+		Host.Run(0.5f);
+		Assert.DoesNotContain("Exception", Scenes.Log.ToString().Substring(seen));
+	}
+
+	[Fact]
 	public void SettingsTogglesChangeLabelsAndSavedValuesAndClearDataResets()
 	{
 		GameManager manager = Scenes.Boot();

@@ -197,6 +197,11 @@ public static class Scenes
 		pad.lander_intro = ai.gameObject;
 		pad.lander = Obj("lander");
 		pad.lander.AddComponent<Rigidbody>().useGravity = false;
+		pad.lander.AddComponent<AudioSource>();
+		SpaceshipMove move = pad.lander.AddComponent<SpaceshipMove>();
+		move.positiveThrustEffect = Obj("LanderThrust", pad.lander).AddComponent<ThrustEffectHandler>();
+		move.leftThrustEffect = Obj("LanderLeftThrust", pad.lander);
+		move.rightThrustEffect = Obj("LanderRightThrust", pad.lander);
 		pad.lander.SetActive(false);
 		SmoothFollow follow = Obj("IntroCamera").AddComponent<SmoothFollow>();
 		follow.isZoomReady = true;
