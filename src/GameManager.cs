@@ -153,9 +153,17 @@ public class GameManager : MonoBehaviour
 		PlayerPrefs.Save();
 	}
 
+	/// <summary>
+	/// Clears progress, replays and the tutorial flags; the control type and sensitivity that the
+	/// settings screen shows keep their values.
+	/// </summary>
 	public void ClearData()
 	{
+		int controlType = mobileControlType;
+		float sensitivity = sensitivityLevel;
 		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetInt("mobileControlType", controlType);
+		PlayerPrefs.SetFloat("sensitivityLevel", sensitivity);
 		PlayerPrefs.Save();
 		LoadData();
 	}
@@ -206,6 +214,8 @@ public class GameManager : MonoBehaviour
 
 		bool inLevel = currentLevel > levelsStartIndex;
 		MusicManager.Instance.PlayMusic(inLevel ? "ingame" : "menu");
+		// A scene loaded from the pause menu keeps the same clip, which is still paused.
+		MusicManager.Instance.Resume();
 
 		if (!inLevel)
 			return;

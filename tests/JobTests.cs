@@ -116,7 +116,7 @@ public class JobTests
 	[Fact]
 	public void SettingsTogglesChangeLabelsAndSavedValuesAndClearDataResets()
 	{
-		GameManager manager = Scenes.Boot();
+		GameManager manager = Scenes.Boot(saved: () => PlayerPrefs.SetFloat("sensitivityLevel", 1.3f));
 		Scenes.Goto(3);
 		Settings settings = Scenes.Get<Settings>("Settings");
 		Assert.Equal("SLIDE", settings.text_controls.text);
@@ -137,6 +137,11 @@ public class JobTests
 		Assert.True(manager.levelLockStates[1]);
 		Assert.Equal("OFF", settings.text_replays.text);
 		Assert.Equal(-1, Scenes.Saved("levelLockState_1"));
+		// The control type and sensitivity the screen shows outlive clearing.
+		Assert.Equal(2, manager.mobileControlType);
+		Assert.Equal(1.3f, manager.sensitivityLevel);
+		Assert.Equal(2, Scenes.Saved("mobileControlType"));
+		Assert.Equal(1.3f, PlayerPrefs.GetFloat("sensitivityLevel", -1));
 	}
 
 	[Fact]
@@ -412,6 +417,17 @@ public class JobTests
 		manager.Pause(true);
 		Assert.False(music.isPlaying);
 		manager.Unpause();
+		Assert.True(music.isPlaying);
+
+		manager.Pause(true);
+		Scenes.Press("btn_replay");
+		Host.Run(1.2f);
+		Assert.Equal("ingame_music", music.clip.name);
+		Assert.True(music.isPlaying);
+		manager.Pause(true);
+		Scenes.Press("btn_menu");
+		Host.Run(1.2f);
+		Assert.Equal("menu_music", music.clip.name);
 		Assert.True(music.isPlaying);
 	}
 
