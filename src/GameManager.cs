@@ -101,10 +101,14 @@ public class GameManager : MonoBehaviour
 	private const int levelCount = 10;
 	// World units the inspect camera moves per pixel of drag
 	private const float inspectPanSpeed = 0.05f;
+	// World units the inspect camera moves in per pixel that a pinch widens
+	private const float inspectZoomSpeed = 0.05f;
 
 	private bool levelStarted;
 	private Vector3 playCameraPosition;
 	private Vector3 panStartPosition;
+	private float zoomStartDistance;
+	private float zoomStartPositionZ;
 
 	void Awake()
 	{
@@ -261,8 +265,34 @@ public class GameManager : MonoBehaviour
 		if (!inInspectMode || inspectFullScreen_button == null)
 			return;
 
-		// Dragging pans the overview camera from where the drag began, inside the level's borders.
 		SmoothFollow follow = FindObjectOfType<SmoothFollow>();
+		InGameGUI gui = FindObjectOfType<InGameGUI>();
+
+		// Two fingers moving apart bring the camera nearer, moving together take it back, between
+		// the overview's depth and the close zoom level.
+		if (Input.touchCount != 2)
+		{
+			zoomStartDistance = 0;
+		}
+		else
+		{
+			float distance = (Input.GetTouch(0).position - Input.GetTouch(1).position).magnitude;
+			if (zoomStartDistance == 0)
+			{
+				zoomStartDistance = distance;
+				zoomStartPositionZ = follow.transform.position.z;
+			}
+			Vector3 zoomed = follow.transform.position;
+			zoomed.z = Mathf.Clamp(zoomStartPositionZ + (distance - zoomStartDistance) * inspectZoomSpeed, follow.farPosition.z, zoomCloseLevel);
+			if (zoomed != follow.transform.position)
+			{
+				follow.transform.position = zoomed;
+				panStartPosition.z = zoomed.z;
+				gui.HideInspectModeTutorialZoomAfter(0.5f);
+			}
+		}
+
+		// Dragging pans the overview camera from where the drag began, inside the level's borders.
 		if (!inspectFullScreen_button.isPressed)
 		{
 			panStartPosition = follow.transform.position;
@@ -273,7 +303,11 @@ public class GameManager : MonoBehaviour
 		Rect borders = follow.inspectModeCameraBorders;
 		position.x = Mathf.Clamp(position.x, borders.xMin, borders.xMax);
 		position.y = Mathf.Clamp(position.y, borders.yMin, borders.yMax);
-		follow.transform.position = position;
+		if (position != follow.transform.position)
+		{
+			follow.transform.position = position;
+			gui.HideInspectModeTutorialPanAfter(0.5f);
+		}
 	}
 
 	/**************************************/

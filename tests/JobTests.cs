@@ -374,6 +374,8 @@ public class JobTests
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(new Vector3(0, 10, -40), camera.position);
 
+		// The pan hint fades in; a drag pans and dismisses it, and the zoom hint follows.
+		Host.Run(2.1f);
 		UIButton drag = Scenes.Get<UIButton>("inspect_touch_full_screen");
 		drag.isPressed = true;
 		drag.deltaTotal = new Vector2(-40, 0);
@@ -383,11 +385,35 @@ public class JobTests
 		Host.Frame();
 		Assert.Equal(10, camera.position.x);
 		drag.isPressed = false;
+		Assert.Equal(1, Scenes.Saved("inspectModeTutorialPanHasPlayed"));
+		Host.Run(3.6f);
+		Assert.Equal(0, Scenes.Get<UIWidget>("inspect_tutorial_pan").alpha);
+		Assert.Equal(1, Scenes.Get<UIWidget>("inspect_tutorial_zoom").alpha);
+
+		// A pinch brings the camera nearer, no nearer than the close level, and back out no further
+		// than the overview; it dismisses the zoom hint.
+		Host.SetTouches(new Vector2(100, 100), new Vector2(200, 100));
+		Host.Frame();
+		Host.SetTouches(new Vector2(100, 100), new Vector2(300, 100));
+		Host.Frame();
+		Assert.Equal(-35, camera.position.z, 3);
+		Host.SetTouches(new Vector2(0, 100), new Vector2(2000, 100));
+		Host.Frame();
+		Assert.Equal(manager.zoomCloseLevel, camera.position.z);
+		Host.SetTouches(new Vector2(100, 100), new Vector2(101, 100));
+		Host.Frame();
+		Assert.Equal(-40, camera.position.z);
+		Host.SetTouches();
+		Assert.Equal(1, Scenes.Saved("inspectModeTutorialZoomHasPlayed"));
+		Host.Run(1.6f);
+		Assert.False(Scenes.Get("inspect_tutorial").activeSelf);
 
 		Scenes.Press("btn_close");
 		Assert.False(manager.inInspectMode);
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(Vector3.Distance(playPosition, camera.position) < 0.1f);
+		Scenes.Press("btn_zoom");
+		Assert.False(Scenes.Get("inspect_tutorial").activeSelf);
 	}
 
 	[Fact]

@@ -49,6 +49,8 @@ namespace UnityEngine
 		internal static readonly HashSet<string> buttonsDown = new HashSet<string>();
 		internal static readonly HashSet<string> buttonsUp = new HashSet<string>();
 		public static Vector3 acceleration { get; internal set; }
+		internal static Vector2[] touches = new Vector2[0];
+		public static int touchCount { get { return touches.Length; } }
 
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0; }
 		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
@@ -56,6 +58,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
 		public static bool GetButtonUp(string buttonName) { return buttonsUp.Contains(buttonName); }
+		public static Touch GetTouch(int index) { return new Touch { position = touches[index] }; }
 
 		internal static void EndFrame()
 		{
@@ -70,6 +73,7 @@ namespace UnityEngine
 			axes.Clear();
 			keys.Clear();
 			acceleration = Vector3.zero;
+			touches = new Vector2[0];
 		}
 	}
 
