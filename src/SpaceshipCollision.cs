@@ -258,6 +258,12 @@ public class SpaceshipCollision : MonoBehaviour
 		if (name == "Dynamite") {
 			Dynamite dynamite_script = col.gameObject.GetComponent<Dynamite> ();
 			dynamite_script.Activate ();
+		} else if (col.collider.name == "mine_collider") {
+			MineNew mine_script = col.gameObject.GetComponent<MineNew> ();
+			mine_script.Activate ();
+		} else if (name == "spacemine") {
+			Mine oldMine_script = col.gameObject.transform.parent.GetComponent<Mine> ();
+			oldMine_script.ToggleTimer ();
 		} else if (name == "beams") {
 			DestroyShip (col.contacts [0].point, true);
 		} else if (name == "MeteorIce") {

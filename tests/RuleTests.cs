@@ -107,6 +107,47 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void TouchingAMineArmsItAndItGoesOffAsItsOwnCodeSays()
+	{
+		GameManager manager = Scenes.Boot();
+		Scenes.LevelExtra = () => {
+			Scenes.Mine("MineNew", 6);
+			Scenes.Get("spikes").transform.localScale = Vector3.one * 0.1f;
+			Mine old = Scenes.Obj("OldMine").AddComponent<Mine>();
+			Rigidbody body = Scenes.Sphere<Rigidbody>("spacemine", -6, 0, 0.5f, false, old.gameObject);
+			body.useGravity = false;
+			body.gameObject.AddComponent<MeshRenderer>();
+			Scenes.Obj("halo", body.gameObject);
+			old.explosion = Scenes.Obj("OldMineExplosion").transform;
+		};
+		Scenes.Goto(5);
+		Transform ship = Scenes.Get("Lander").transform;
+		ship.GetComponent<Rigidbody>().isKinematic = true;
+
+		// The new mine arms on the first touch and goes off on the next, once its spikes are out.
+		ship.position = new Vector3(5.2f, 0, 0);
+		Host.Run(0.1f);
+		Assert.True(Scenes.Get<MineNew>("MineNew").isOn);
+		Assert.Equal(100, manager.shield);
+		ship.position = Vector3.zero;
+		Host.Run(1.5f);
+		ship.position = new Vector3(5.2f, 0, 0);
+		Host.Run(0.1f);
+		Assert.True(Scenes.Get("MineNew") == null);
+		Assert.Equal(80, manager.shield);
+
+		// The old mine counts down from the touch.
+		ship.position = new Vector3(-5.2f, 0, 0);
+		Host.Run(0.1f);
+		Assert.True(Scenes.Get<Mine>("OldMine").isOn);
+		Host.Run(3.5f);
+		Assert.Equal(80, manager.shield);
+		Host.Run(1f);
+		Assert.True(Scenes.Get("OldMine") == null);
+		Assert.Equal(60, manager.shield);
+	}
+
+	[Fact]
 	public void CheckpointWaitsUntilItsRequiredObjectIsDestroyed()
 	{
 		GameManager manager = Scenes.Boot();
