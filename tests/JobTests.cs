@@ -206,6 +206,7 @@ public class JobTests
 		Assert.Equal(new Vector3(ship.x, ship.y + 3, manager.zoomFarLevel), Scenes.Get("Main Camera").transform.position);
 		Assert.True(manager.controlsAreEnabled);
 		Assert.False(Scenes.Get("btn_play").activeSelf);
+		Assert.Equal("Level1", Scenes.Get<Animator>("Main Camera").playedState);
 
 		Host.Run(1f);
 		Assert.InRange(manager.gameTimer.GetElapsedTime(), 0.9f, 1.1f);
@@ -473,10 +474,7 @@ public class JobTests
 			TapToContinue tap = new GameObject("Tap").AddComponent<TapToContinue>();
 			Host.Set(tap, "m_VRInput", input);
 			Host.Set(tap, "m_Function", "GoToIntro");
-			donate = new GameObject("Donate").AddComponent<VRInteractiveItem>();
-			VRGUIInteractive button = donate.gameObject.AddComponent<VRGUIInteractive>();
-			Host.Set(button, "m_VRInteractiveItem", donate);
-			Host.Set(button, "m_Function", "DoDonate");
+			donate = Scenes.Donate();
 		} } });
 		Scenes.Goto(4);
 
@@ -504,7 +502,10 @@ public class JobTests
 	public void UpdateManagerTurnsSwaysAndAttracts()
 	{
 		Scenes.Boot();
-		Scenes.LevelExtra = Scenes.Ambient;
+		Scenes.LevelExtra = () => {
+			Scenes.Ambient();
+			Scenes.Obj("Sparks").AddComponent<ParticleSystem>().gameObject.AddComponent<ParticleUnscaled>();
+		};
 		Scenes.Goto(5);
 		float angle = Scenes.Get("Rotator").transform.eulerAngles.z;
 		Host.Run(1f);
@@ -512,6 +513,13 @@ public class JobTests
 		Assert.InRange(Scenes.Get("Rotator").transform.eulerAngles.z - angle, 80f, 100f);
 		Assert.NotEqual(0, Scenes.Get("Swayer").transform.localPosition.y);
 		Assert.True(Vector3.Distance(Scenes.Get("Attracted").transform.position, Scenes.Get("Magnet").transform.position) < 0.1f);
+
+		// An unscaled effect plays on while time stands still.
+		ParticleSystem sparks = Scenes.Get<ParticleSystem>("Sparks");
+		float played = sparks.time;
+		Time.timeScale = 0;
+		Host.Run(0.5f);
+		Assert.Equal(played + 0.5f, sparks.time, 2);
 	}
 
 	[Fact]

@@ -148,6 +148,21 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void PaidDonationIsConsumedRememberedAndGoesHome()
+	{
+		VRStandardAssets.Utils.VRInteractiveItem donate = null;
+		GameManager manager = Scenes.Boot(replace: new Dictionary<int, System.Action> { { 4, () => donate = Scenes.Donate() } });
+		Scenes.Goto(4);
+
+		Oculus.Platform.IAP.PayNextCheckout();
+		donate.Down();
+		Host.Run(2f);
+		Assert.True(manager.demo_hasDonated);
+		Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+		Assert.Contains("purchased donation", Scenes.Log.ToString());
+	}
+
+	[Fact]
 	public void CheckpointWaitsUntilItsRequiredObjectIsDestroyed()
 	{
 		GameManager manager = Scenes.Boot();

@@ -139,6 +139,16 @@ public static class Scenes
 		return mine;
 	}
 
+	// The VR donate button, clicked through its gaze item.
+	public static VRStandardAssets.Utils.VRInteractiveItem Donate()
+	{
+		VRStandardAssets.Utils.VRInteractiveItem donate = new GameObject("Donate").AddComponent<VRStandardAssets.Utils.VRInteractiveItem>();
+		VRGUIInteractive button = donate.gameObject.AddComponent<VRGUIInteractive>();
+		Host.Set(button, "m_VRInteractiveItem", donate);
+		Host.Set(button, "m_Function", "DoDonate");
+		return donate;
+	}
+
 	// A rotator, a sine mover and an object near the attracting target, on one update manager.
 	public static void Ambient()
 	{
@@ -246,6 +256,7 @@ public static class Scenes
 		follow.replacementTarget = Obj("ReplacementTarget").transform;
 		follow.farPosition = new Vector3(0, 10, -40);
 		follow.inspectModeCameraBorders = new Rect(-10, 0, 20, 20);
+		follow.gameObject.AddComponent<Animator>();
 
 		GameObject hearts = Obj("Hearts");
 		hearts.AddComponent<FollowObject>();

@@ -107,26 +107,31 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public float speed = 1;
+		// The state last played, as the host reads it.
+		public string playedState { get; private set; }
 
-		public void Play(string stateName, int layer = -1, float normalizedTime = 0) { }
+		public void Play(string stateName, int layer = -1, float normalizedTime = 0) { playedState = stateName; }
 		public void StopPlayback() { }
 	}
 
 	public class ParticleSystem : Component
 	{
 		public bool enableEmission = true;
+		public float time;
 
 		public void Clear() { }
-		public void Simulate(float t, bool withChildren = true, bool restart = true) { }
+		public void Simulate(float t, bool withChildren = true, bool restart = true) { time = restart ? t : time + t; }
 	}
 
 	// The legacy particle emitter.
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
+		// The time simulated so far, as the host reads it.
+		public float time;
 
 		public void ClearParticles() { }
-		public void Simulate(float deltaTime) { }
+		public void Simulate(float deltaTime) { time += deltaTime; }
 	}
 
 	public class AudioClip : Object { }
