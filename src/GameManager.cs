@@ -266,7 +266,6 @@ public class GameManager : MonoBehaviour
 			return;
 
 		SmoothFollow follow = FindObjectOfType<SmoothFollow>();
-		InGameGUI gui = FindObjectOfType<InGameGUI>();
 
 		// Two fingers moving apart bring the camera nearer, moving together take it back, between
 		// the overview's depth and the close zoom level.
@@ -288,7 +287,7 @@ public class GameManager : MonoBehaviour
 			{
 				follow.transform.position = zoomed;
 				panStartPosition.z = zoomed.z;
-				gui.HideInspectModeTutorialZoomAfter(0.5f);
+				FindObjectOfType<InGameGUI>().HideInspectModeTutorialZoomAfter(0.5f);
 			}
 		}
 
@@ -306,7 +305,7 @@ public class GameManager : MonoBehaviour
 		if (position != follow.transform.position)
 		{
 			follow.transform.position = position;
-			gui.HideInspectModeTutorialPanAfter(0.5f);
+			FindObjectOfType<InGameGUI>().HideInspectModeTutorialPanAfter(0.5f);
 		}
 	}
 
