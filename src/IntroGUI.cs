@@ -422,11 +422,22 @@ public class IntroGUI : MonoBehaviour
 	}
 	private void inv_hideButtonsTutorial()
 	{
+		// activate on finished for alpha tween
+		tutorialButtonsContainer_tweenAlpha.SetOnFinished( OnTutorialButtonsMessageAlphaTweenFinished );
 		// alpha tween
 		tutorialButtonsContainer_tweenAlpha.from = 1;
 		tutorialButtonsContainer_tweenAlpha.to = 0;
 		tutorialButtonsContainer_tweenAlpha.ResetToBeginning();
 		tutorialButtonsContainer_tweenAlpha.PlayForward();		
+		
+		if( GameManager.manager.isVRVersion == false )
+		{
+			// indicator
+			landingPlatfromIndicator.IsEnabled = true;
+			landingPlatfromIndicator.StartScaleAnimation();
+			CancelInvoke( "inv_StopScaleAnimation" );
+			Invoke( "inv_StopScaleAnimation", 20 );
+		}
 	}
 	public void HideButtonsMessageTutorial()
 	{

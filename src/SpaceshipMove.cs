@@ -321,27 +321,25 @@ public class SpaceshipMove : MonoBehaviour {
 				// Change scale if button is being pressed
 				if (GameManager.manager.inputKeyThrust_button && GameManager.manager.inputKeyThrust_button.isPressed)
 					GameManager.manager.inputKeyThrust_button.transform.parent.localScale = buttonsPressedScale;
-				else
+				else if (GameManager.manager.inputKeyThrust_button)
 					GameManager.manager.inputKeyThrust_button.transform.parent.localScale = Vector3.one;
 				
 				// Change scale if button is being pressed
 				if (GameManager.manager.inputKeyLeft_button && GameManager.manager.inputKeyLeft_button.isPressed)
 					GameManager.manager.inputKeyLeft_button.transform.parent.localScale = buttonsPressedScale;
-				else
+				else if (GameManager.manager.inputKeyLeft_button)
 					GameManager.manager.inputKeyLeft_button.transform.parent.localScale = Vector3.one;
 				
 				// Change scale if button is being pressed
 				if (GameManager.manager.inputKeyRight_button && GameManager.manager.inputKeyRight_button.isPressed)
 					GameManager.manager.inputKeyRight_button.transform.parent.localScale = buttonsPressedScale;
-				else
+				else if (GameManager.manager.inputKeyRight_button)
 					GameManager.manager.inputKeyRight_button.transform.parent.localScale = Vector3.one;
 				
 					// Tutorial, if this is the first level and thrust is allowed and user didnt yet noticed, we should hide the tutorial eventually
 				if (GameManager.manager.currentLevel == 1 && (thrust != 0 || turn != 0))
 					if (GameManager.manager.tutorialPositiveBoost == false)
 						GameManager.manager.HideButtonsTutorial(4f);
-				// Note that the thrust button's scale is reset without the null check used for the
-				// pressed test.
 				break;
 		}
 		} else if (GameManager.manager.isTVVersion) {

@@ -96,6 +96,7 @@ public class JobTests
 		Scenes.Get<IntroPlatform>("IntroPlatform").launch();
 		Host.Run(2f);
 
+		int seen = Scenes.Log.ToString().Length;
 		Scenes.Get<IntroGUI>("IntroGUI").onButtonsControlSelected();
 		Host.Run(2.5f);
 
@@ -108,8 +109,15 @@ public class JobTests
 		Assert.NotNull(manager.inputKeyThrust_button);
 		Assert.Equal(2, Scenes.Saved("mobileControlType"));
 		Assert.Equal(1, Scenes.Saved("tutorialHasPlayed"));
-		int seen = Scenes.Log.ToString().Length;
-		Host.Run(0.5f);
+
+		// Held thrust fades the overlay out 4 s later, and points to the pad.
+		Scenes.Press("input_thrust");
+		Host.Run(3.5f);
+		Assert.True(Scenes.Get("tutorial_buttons").activeSelf);
+		Host.Run(2.5f);
+		Assert.False(Scenes.Get("tutorial_buttons").activeSelf);
+		Assert.True(Scenes.Get("LandingIndicator_arrow").activeSelf);
+		Assert.True(Scenes.Get<TweenScale>("LandingIndicator").enabled);
 		Assert.DoesNotContain("Exception", Scenes.Log.ToString().Substring(seen));
 	}
 

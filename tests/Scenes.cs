@@ -190,6 +190,7 @@ public static class Scenes
 		Tween<TweenAlpha>(Obj("tutorial_control_selection_container", selection, "tutorial_control_selection_container"));
 		GameObject marker = Obj("LandingIndicator", gui);
 		Tween<TweenScale>(marker);
+		Obj("LandingIndicator_arrow", marker).SetActive(false);
 		IntroGUI intro = gui.AddComponent<IntroGUI>();
 		intro.landingPlatfromIndicator = marker.AddComponent<ObjectiveIndicator>();
 
