@@ -392,29 +392,30 @@ public class SpaceshipMove : MonoBehaviour {
 
 	// Performs all physics tasks
 	private void applyPhysics() {		
-		// Compute angular drag
+		// Compute drag and angular drag
+		m_rigidbody.drag = ComputeDrag (thrust, m_rigidbody.velocity);
 		m_rigidbody.angularDrag = ComputeDrag (turn, m_rigidbody.angularVelocity, true);
 		
-		// After this, thrust and turn are no longer raw input. They hold scaled accelerations
-		// until LocalUpdate writes them again.
-		thrust *= (thrust > 0f) ? positiveAcceleration : negativeAcceleration;
-		turn *= (turn > 0) ? rot_positiveAcceleration : rot_negativeAcceleration;
+		// The scaled accelerations are kept apart, so thrust and turn stay raw input for every
+		// physics step until LocalUpdate writes them again.
+		float thrustAcceleration = thrust * ((thrust > 0f) ? positiveAcceleration : negativeAcceleration);
+		float turnAcceleration = turn * ((turn > 0) ? rot_positiveAcceleration : rot_negativeAcceleration);
 		
 		// The x/y/z components of the quaternion are used here, not an angle. z of 0.8 or more
 		// means a tilt of roughly 106° or more, and that forces a fixed turn back.
 		if ((GameManager.manager.isMobileVersion && GameManager.manager.mobileControlType == 2) || (!GameManager.manager.isMobileVersion)) {
 			if (transform.rotation.z >= 0.8f) {
-				turn = 0.6f;
+				turnAcceleration = 0.6f;
 			} else if (transform.rotation.z <= -0.8f) {
-				turn = -0.6f;
+				turnAcceleration = -0.6f;
 			}
 		}
 		
 		// Steer Left or Right (If no speed, disable steering to prevent a bug)
-		m_rigidbody.AddRelativeTorque (torqueDirection * turn * Time.deltaTime, ForceMode.VelocityChange);
+		m_rigidbody.AddRelativeTorque (torqueDirection * turnAcceleration * Time.deltaTime, ForceMode.VelocityChange);
 		
 		// Move Up or Down
-		m_rigidbody.AddRelativeForce (forwardDirection * thrust * Time.deltaTime, ForceMode.VelocityChange);
+		m_rigidbody.AddRelativeForce (forwardDirection * thrustAcceleration * Time.deltaTime, ForceMode.VelocityChange);
 
 		// Get the speed of lander vector
 		speed = m_rigidbody.velocity.magnitude;
@@ -427,8 +428,8 @@ public class SpaceshipMove : MonoBehaviour {
 			// If timer is greater than 30, lets check if  ship is stuck
 			if (checkStuckTimer > 30)
 			{
-				// If distance is lower than 0.5
-				if (Mathf.Abs(shipPosition.magnitude - m_rigidbody.transform.position.magnitude) < 0.5f)
+				// If it has moved less than 0.5 since thrust began
+				if (Vector3.Distance(shipPosition, m_rigidbody.transform.position) < 0.5f)
 				{					
 					// lower speed threshold
 					preventSteerSpeedThreshold = 0;

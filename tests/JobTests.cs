@@ -195,10 +195,29 @@ public class JobTests
 		Assert.Contains("[sound] (no clip) plays on Lander", Scenes.Log.ToString());
 		Assert.True(camera.position.y > cameraStart);
 
+		// Held thrust meets drag beyond the top speed, on a device that renders slower than its
+		// physics steps too.
+		Rigidbody body = ship.GetComponent<Rigidbody>();
+		Host.Run(1f);
+		Assert.InRange(body.velocity.y, 5f, 15f);
+		Host.FrameTime = 1f / 30f;
+		Host.Run(1f);
+		Assert.InRange(body.velocity.y, 5f, 15f);
+		Host.FrameTime = 1f / 60f;
+
 		Host.SetAxis("Vertical", 0);
 		Host.SetAxis("Horizontal", 1);
 		Host.Run(0.5f);
 		Assert.True(ship.rotation.z < -0.1f);
+
+		// Climbing far from the world's origin is not taken for being stuck: rotation stays free.
+		ship.GetComponent<SpaceshipMove>().Reset();
+		ship.position = new Vector3(100, 0, 0);
+		Host.SetAxis("Horizontal", 0);
+		Host.Run(0.1f);
+		Host.SetAxis("Vertical", 1);
+		Host.Run(1f);
+		Assert.Equal(0, (int)(body.constraints & RigidbodyConstraints.FreezeRotationZ));
 	}
 
 	[Fact]
