@@ -13,13 +13,18 @@ public class AutoDeactivateAfter : MonoBehaviour
 
     private void Update()
     {
-        // The countdown starts once per activation. The flag is cleared after deactivating, so the
-        // next activation starts it again.
+        // The countdown starts once per activation. The flag is cleared whenever the object is
+        // switched off, by the countdown or by other code, so the next activation starts it again.
         if (gameObject.activeSelf && !hasInitialised)
         {
             hasInitialised = true;
             StartCoroutine(doDeactivate());
         }
+    }
+
+    void OnDisable()
+    {
+        hasInitialised = false;
     }
 
     IEnumerator doDeactivate()

@@ -201,6 +201,20 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void AnEffectSwitchedOffEarlyCountsDownAgainWhenReused()
+	{
+		Scenes.Boot();
+		Scenes.LevelExtra = () => Scenes.Obj("Effect").AddComponent<AutoDeactivateAfter>();
+		Scenes.Goto(5);
+		GameObject effect = Scenes.Get("Effect");
+
+		effect.SetActive(false);
+		effect.SetActive(true);
+		Host.Run(4.5f);
+		Assert.False(effect.activeSelf);
+	}
+
+	[Fact]
 	public void StarSequenceWrapsToItsStartAfterTheLastNote()
 	{
 		Scenes.Boot();
