@@ -570,11 +570,11 @@ public class InGameGUI : MonoBehaviour
 
 			inspect_mode.SetActive(true);
 			
-			// inspectModeTutorial must exist here. Its lookup in Awake is optional, but this path
-			// is not guarded.
-			if( GameManager.manager.inspectModeTutorialZoomHasPlayed ) {
+			// The tutorial is optional in a scene, as its lookup in Awake is: without it inspect
+			// mode opens with no hints.
+			if( inspectModeTutorial != null && GameManager.manager.inspectModeTutorialZoomHasPlayed ) {
 				inspectModeTutorial.SetActive(false);
-			} else {
+			} else if( inspectModeTutorial != null ) {
 				inspectModeTutorial.SetActive(true);
 				inspectModeTutorialPan_tweenAlpha.delay = 1;
 				inspectModeTutorialPan_tweenAlpha.from = 0;
@@ -686,9 +686,9 @@ public class InGameGUI : MonoBehaviour
 	
 	public void HideInspectModeTutorialPanAfter(float afterTime = 0)
 	{
-		// The pan hint can only be dismissed once it is fully visible. This stops the fade-out
-		// from starting mid fade-in.
-		if( inspectModeTutorialPan_UIWidget.alpha < 1.0f ) {
+		// The pan hint can only be dismissed once it is fully visible, in a scene that has it.
+		// This stops the fade-out from starting mid fade-in.
+		if( inspectModeTutorialPan_UIWidget == null || inspectModeTutorialPan_UIWidget.alpha < 1.0f ) {
 			return;
 		}
 		
@@ -730,7 +730,7 @@ public class InGameGUI : MonoBehaviour
 			return;
 		}
 		
-		if( inspectModeTutorialZoom_UIWidget.alpha < 1.0f ) {
+		if( inspectModeTutorialZoom_UIWidget == null || inspectModeTutorialZoom_UIWidget.alpha < 1.0f ) {
 			return;
 		}
 		

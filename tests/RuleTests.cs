@@ -201,6 +201,30 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void InspectModeOpensPansAndZoomsInALevelWithoutItsTutorial()
+	{
+		GameManager manager = Scenes.Boot(saved: () => PlayerPrefs.SetInt("inspectModeTutorialPanHasPlayed", 1));
+		Scenes.LevelExtra = () => Scenes.Get("inspect_tutorial").SetActive(false);
+		Scenes.Goto(5);
+		Transform camera = Scenes.Get("Main Camera").transform;
+
+		Scenes.Press("btn_zoom");
+		Assert.True(manager.inInspectMode);
+		Assert.True(Scenes.Get("btn_close").activeSelf);
+		UIButton drag = Scenes.Get<UIButton>("inspect_touch_full_screen");
+		drag.isPressed = true;
+		drag.deltaTotal = new Vector2(-40, 0);
+		Host.Frame();
+		drag.isPressed = false;
+		Host.SetTouches(new Vector2(100, 100), new Vector2(200, 100));
+		Host.Frame();
+		Host.SetTouches(new Vector2(100, 100), new Vector2(300, 100));
+		Host.Frame();
+		Assert.Equal(new Vector3(2, 10, -35), camera.position);
+		Assert.DoesNotContain("Exception", Scenes.Log.ToString());
+	}
+
+	[Fact]
 	public void AnEffectSwitchedOffEarlyCountsDownAgainWhenReused()
 	{
 		Scenes.Boot();
