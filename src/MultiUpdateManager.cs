@@ -179,15 +179,13 @@ public class MultiUpdateManager : MonoBehaviour {
 		for(; i<m_rotateThreeAxisItemsArray_Length;++i){
 			if(m_rotateThreeAxisItemsArray[i].hasRigidbody){
 				if(m_rotateThreeAxisItemsArray[i].rotateX){
-					// The Y and Z speeds are applied about the forward and up axes here, crossed
-					// relative to the non-Rigidbody branch below.
 					m_rotateThreeAxisItemsArray[i].rigidbody.MoveRotation(m_rotateThreeAxisItemsArray[i].rigidbody.rotation*Quaternion.Euler(deltaFps*Vector3.right*Time.deltaTime*m_rotateThreeAxisItemsArray[i].x));
 				}
 				if(m_rotateThreeAxisItemsArray[i].rotateY){
-					m_rotateThreeAxisItemsArray[i].rigidbody.MoveRotation(m_rotateThreeAxisItemsArray[i].rigidbody.rotation*Quaternion.Euler(deltaFps*Vector3.forward*Time.deltaTime*m_rotateThreeAxisItemsArray[i].y));
+					m_rotateThreeAxisItemsArray[i].rigidbody.MoveRotation(m_rotateThreeAxisItemsArray[i].rigidbody.rotation*Quaternion.Euler(deltaFps*Vector3.up*Time.deltaTime*m_rotateThreeAxisItemsArray[i].y));
 				}
 				if(m_rotateThreeAxisItemsArray[i].rotateZ){
-					m_rotateThreeAxisItemsArray[i].rigidbody.MoveRotation(m_rotateThreeAxisItemsArray[i].rigidbody.rotation*Quaternion.Euler(deltaFps*Vector3.up*Time.deltaTime*m_rotateThreeAxisItemsArray[i].z));
+					m_rotateThreeAxisItemsArray[i].rigidbody.MoveRotation(m_rotateThreeAxisItemsArray[i].rigidbody.rotation*Quaternion.Euler(deltaFps*Vector3.forward*Time.deltaTime*m_rotateThreeAxisItemsArray[i].z));
 				}
 			}
 			else{

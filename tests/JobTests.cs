@@ -532,12 +532,16 @@ public class JobTests
 		Scenes.LevelExtra = () => {
 			Scenes.Ambient();
 			Scenes.Obj("Sparks").AddComponent<ParticleSystem>().gameObject.AddComponent<ParticleUnscaled>();
+			Scenes.Obj("RigidRotator").AddComponent<RotateThreeAxis>().z = 90;
+			Scenes.Get("RigidRotator").AddComponent<Rigidbody>().useGravity = false;
 		};
 		Scenes.Goto(5);
 		float angle = Scenes.Get("Rotator").transform.eulerAngles.z;
+		float rigidAngle = Scenes.Get("RigidRotator").transform.eulerAngles.z;
 		Host.Run(1f);
 
 		Assert.InRange(Scenes.Get("Rotator").transform.eulerAngles.z - angle, 80f, 100f);
+		Assert.InRange(Scenes.Get("RigidRotator").transform.eulerAngles.z - rigidAngle, 80f, 100f);
 		Assert.NotEqual(0, Scenes.Get("Swayer").transform.localPosition.y);
 		Assert.True(Vector3.Distance(Scenes.Get("Attracted").transform.position, Scenes.Get("Magnet").transform.position) < 0.1f);
 
