@@ -34,12 +34,12 @@ public class Drops : Singleton<Drops> {
 	}
 
 	/// <summary>
-	/// Runs on a repeating invoke at fps rate, but lerps by Time.deltaTime, so each step moves only
-	/// a frame's share toward the target.
+	/// Runs on a repeating invoke at fps rate and lerps by that interval, so the fade takes the
+	/// same time whatever the frame rate.
 	/// </summary>
 	void UpdateRevised () {
 		for (int i = 0; i < sprites.Length; i++)
-			sprites [i].color = Color.Lerp (sprites [i].color, doFadeOut ? colours_transparent [i] : colours_opache [i], Time.deltaTime);
+			sprites [i].color = Color.Lerp (sprites [i].color, doFadeOut ? colours_transparent [i] : colours_opache [i], 1f / fps);
 	}
 
 	public void FadeOut () {

@@ -54,7 +54,7 @@ public class GameTimer
 
     public void UpdateTimer()
     {
-        if (startTime != -1)
+        if (startTime != -1 && !isPaused)
         {
             elapsedTime = Time.time - startTime - pauseTotalTime;
         }

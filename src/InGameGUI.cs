@@ -1031,20 +1031,24 @@ public class InGameGUI : MonoBehaviour
 		pausedStatsCrashes_player_label.text = GameManager.manager.crashes.ToString();
 		pausedStatsCrashes_target_label.text = GameManager.manager.levelRatingList[GameManager.manager.gameLevelIndex].deaths.ToString();
 		
+		// Each pause counts the targets met so far, as the completed panel does, and a target met
+		// since an earlier pause loses its grey.
+		int pausedRating = 0;
 		if( GameManager.manager.stars >= GameManager.manager.levelRatingList[GameManager.manager.gameLevelIndex].stars) {
-			pausedStatsStarsCount.name = rating.ToString();
+			pausedStatsStarsCount.name = (++pausedRating).ToString();
+			pausedStatsStarsCount_player_label.color = Color.white;
 		} else {
 			pausedStatsStarsCount_player_label.color = new Color(0.88f, 0.88f, 0.88f);
 		}
 		
 		if( GameManager.manager.crashes <= GameManager.manager.levelRatingList[GameManager.manager.gameLevelIndex].deaths) {
-			pausedStatsCrashes.name = rating.ToString();
+			pausedStatsCrashes.name = (++pausedRating).ToString();
 		} else {
 			pausedStatsCrashes_player_label.color = new Color(0.88f, 0.88f, 0.88f);
 		}
 		
 		if( Mathf.Floor(GameManager.manager.gameTimer.GetElapsedTime()) <= Utils.FormattedTimeToMilliseconds(GameManager.manager.levelRatingList[GameManager.manager.gameLevelIndex].time)) {
-			pausedStatsTime.name = rating.ToString();
+			pausedStatsTime.name = (++pausedRating).ToString();
 		} else {
 			pausedStatsTime_player_label.color = new Color(0.88f, 0.88f, 0.88f);
 		}

@@ -73,9 +73,9 @@ public class Laser : MonoBehaviour {
 			
 			line.enabled = true;
 			
-			// Scroll offset is wrapped to 0..1 so the noise texture scrolls forever without the
-			// value growing.
-			noiseOffset += 5 * Time.deltaTime;
+			// Scroll offset advances by the repeat interval and is wrapped to 0..1 so the noise
+			// texture scrolls forever without the value growing.
+			noiseOffset += 5 * (1f / fps);
 			if (noiseOffset > 1) {
 				noiseOffset -= 1;
 			}

@@ -35,7 +35,7 @@ public class LaserShredderBeam : MonoBehaviour {
 
 	void UpdateRevised () {
 		//gives the ilusion that its vibrating
-		noiseOffset += 5 * Time.deltaTime;
+		noiseOffset += 5 * (1f / fps);
 		if (noiseOffset > 1)
 		{
 			noiseOffset -= 1;

@@ -36,7 +36,7 @@ public class PuzzleSolver : MonoBehaviour
             {
                 if (colliders[i].name == "lander_collider")
                 {
-                    newPosition.x += (transform.localScale.x * colliders[i].transform.position.x < startingPosition.x) ? 2 : -3;
+                    newPosition.x += (colliders[i].transform.position.x < startingPosition.x) ? 2 : -3;
                     break;
                 }
             }

@@ -24,10 +24,18 @@ public class StarShine : MonoBehaviour
         anim.Play("blink", -1, 0);
     }
 
+    void OnEnable()
+    {
+        // After OnDisable stopped it, the blink gets its speed back and is scheduled again.
+        if (anim.speed == 0)
+        {
+            anim.speed = 1;
+            InvokeRepeating("inv_Play", Random.Range(offset - randomRange, offset + randomRange), Random.Range(offset - randomRange, offset + randomRange));
+        }
+    }
+
     void OnDisable()
     {
-        // Speed stays zero after re-enabling, and the InvokeRepeating in Awake is not scheduled
-        // again.
         anim.speed = 0;
         CancelInvoke("inv_Play");
     }
