@@ -891,9 +891,9 @@ public class InGameGUI : MonoBehaviour
 			levelCompletedRatingCrashes_player_label.color = new Color(0.88f, 0.88f, 0.88f);
 		}
 		
-		// The elapsed time is floored to whole units before comparing with the converted target,
-		// so a fractional overrun within the same unit still earns the star.
-		if( Mathf.Floor(GameManager.manager.gameTimer.GetElapsedTime()) <= Utils.FormattedTimeToMilliseconds(GameManager.manager.levelRatingList[GameManager.manager.gameLevelIndex].time)) {
+		// The elapsed time is floored to whole seconds before comparing with the converted target,
+		// so a fractional overrun within the same second still earns the star.
+		if( Mathf.Floor(GameManager.manager.gameTimer.GetElapsedTime()) <= Utils.FormattedTimeToSeconds(GameManager.manager.levelRatingList[GameManager.manager.gameLevelIndex].time)) {
 			rating++;
 			levelCompletedRatingTime.name = rating.ToString();
 		} else {
@@ -1047,7 +1047,7 @@ public class InGameGUI : MonoBehaviour
 			pausedStatsCrashes_player_label.color = new Color(0.88f, 0.88f, 0.88f);
 		}
 		
-		if( Mathf.Floor(GameManager.manager.gameTimer.GetElapsedTime()) <= Utils.FormattedTimeToMilliseconds(GameManager.manager.levelRatingList[GameManager.manager.gameLevelIndex].time)) {
+		if( Mathf.Floor(GameManager.manager.gameTimer.GetElapsedTime()) <= Utils.FormattedTimeToSeconds(GameManager.manager.levelRatingList[GameManager.manager.gameLevelIndex].time)) {
 			pausedStatsTime.name = (++pausedRating).ToString();
 		} else {
 			pausedStatsTime_player_label.color = new Color(0.88f, 0.88f, 0.88f);

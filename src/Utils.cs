@@ -28,7 +28,7 @@ public static class Utils
 	/// Converts an "mm:ss" target time to whole seconds ("01:15" gives 75), the unit of the floored
 	/// elapsed time both callers compare it with.
 	/// </summary>
-	public static int FormattedTimeToMilliseconds(string time)
+	public static int FormattedTimeToSeconds(string time)
 	{
 		string[] parts = time.Split(':');
 		return int.Parse(parts[0]) * 60 + int.Parse(parts[1]);
