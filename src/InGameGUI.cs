@@ -237,16 +237,14 @@ public class InGameGUI : MonoBehaviour
 			
 			gameControls_button = GameObject.FindWithTag("btn_pause_controls").GetComponent<UIButton>();
 			gameControls_label = GameObject.FindWithTag("label_pause_controls").GetComponent<UILabel>();
-			// mobileControlType values: 0 is tilt, 1 is slide (touch), 2 is buttons. The same
-			// mapping is used in Update and UpdateControls.
 			switch( GameManager.manager.mobileControlType ) {
-				case 0:
+				case (int)MobileControlType.TILT:
 					gameControls_label.text = "TILT";
 					break;
-				case 1:
+				case (int)MobileControlType.TOUCH:
 					gameControls_label.text = "SLIDE";
 					break;
-				case 2:
+				case (int)MobileControlType.BUTTONS:
 					gameControls_label.text = "BUTTONS";
 					break;
 			}
@@ -428,13 +426,13 @@ public class InGameGUI : MonoBehaviour
 				}
 				
 				switch( GameManager.manager.mobileControlType ) {
-					case 0:
+					case (int)MobileControlType.TILT:
 						gameControls_label.text = "TILT";
 						break;
-					case 1:
+					case (int)MobileControlType.TOUCH:
 						gameControls_label.text = "SLIDE";
 						break;
-					case 2:
+					case (int)MobileControlType.BUTTONS:
 						gameControls_label.text = "BUTTONS";
 						break;
 				}
@@ -525,7 +523,7 @@ public class InGameGUI : MonoBehaviour
 				inspect_mode.SetActive(false);
 				GameManager.manager.ExitInspectMode();
 				
-				if( GameManager.manager.mobileControlType == 2 && GameManager.manager.isMobileVersion && control_buttons != null ) {
+				if( GameManager.manager.mobileControlType == (int)MobileControlType.BUTTONS && GameManager.manager.isMobileVersion && control_buttons != null ) {
 					control_buttons.SetActive(true);
 				}
 				
@@ -598,7 +596,7 @@ public class InGameGUI : MonoBehaviour
 			
 			GameManager.manager.inInspectMode = true;
 			
-			if( GameManager.manager.mobileControlType == 2 && GameManager.manager.isMobileVersion && control_buttons != null ) {
+			if( GameManager.manager.mobileControlType == (int)MobileControlType.BUTTONS && GameManager.manager.isMobileVersion && control_buttons != null ) {
 				control_buttons.SetActive(false);
 			}
 			
@@ -773,9 +771,9 @@ public class InGameGUI : MonoBehaviour
 		if( control_buttons != null ) {			
 			// Exactly one scheme is active on mobile. The input buttons are looked up only after
 			// activation, because FindWithTag skips inactive objects.
-			Utils.SetActiveRecursively(control_buttons, GameManager.manager.mobileControlType == 2 && GameManager.manager.isMobileVersion);
+			Utils.SetActiveRecursively(control_buttons, GameManager.manager.mobileControlType == (int)MobileControlType.BUTTONS && GameManager.manager.isMobileVersion);
 			
-			if( GameManager.manager.mobileControlType == 2 && GameManager.manager.isMobileVersion ) {
+			if( GameManager.manager.mobileControlType == (int)MobileControlType.BUTTONS && GameManager.manager.isMobileVersion ) {
 				GameManager.manager.inputKeyThrust_button = GameObject.FindWithTag("input_thrust").GetComponent<UIButton>();
 				GameManager.manager.inputKeyLeft_button = GameObject.FindWithTag("input_left").GetComponent<UIButton>();
 				GameManager.manager.inputKeyRight_button = GameObject.FindWithTag("input_right").GetComponent<UIButton>();
@@ -789,9 +787,9 @@ public class InGameGUI : MonoBehaviour
 		if( control_touch != null ) {
 
 			// The steer indicator is found while active, stored on GameManager, then hidden.
-			Utils.SetActiveRecursively(control_touch, GameManager.manager.mobileControlType == 1 && GameManager.manager.isMobileVersion);
+			Utils.SetActiveRecursively(control_touch, GameManager.manager.mobileControlType == (int)MobileControlType.TOUCH && GameManager.manager.isMobileVersion);
 			
-			if( GameManager.manager.mobileControlType == 1 && GameManager.manager.isMobileVersion ) {
+			if( GameManager.manager.mobileControlType == (int)MobileControlType.TOUCH && GameManager.manager.isMobileVersion ) {
 				GameManager.manager.inputLeftScreen_button = GameObject.FindWithTag("input_touch_left_screen").GetComponent<UIButton>();
 				GameManager.manager.inputRightScreen_button = GameObject.FindWithTag("input_touch_right_screen").GetComponent<UIButton>();
 				GameManager.manager.steerIndicator = GameObject.FindWithTag("steer_indicator");
@@ -804,9 +802,9 @@ public class InGameGUI : MonoBehaviour
 		/***************************/
 		
 		if( control_tilt != null ) {
-			Utils.SetActiveRecursively(control_tilt, GameManager.manager.mobileControlType == 0 && GameManager.manager.isMobileVersion);
+			Utils.SetActiveRecursively(control_tilt, GameManager.manager.mobileControlType == (int)MobileControlType.TILT && GameManager.manager.isMobileVersion);
 			
-			if( GameManager.manager.mobileControlType == 0 && GameManager.manager.isMobileVersion ) {
+			if( GameManager.manager.mobileControlType == (int)MobileControlType.TILT && GameManager.manager.isMobileVersion ) {
 				GameManager.manager.inputFullScreen_button = GameObject.FindWithTag("input_touch_full_screen").GetComponent<UIButton>();
 			}
 		}

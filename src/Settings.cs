@@ -34,13 +34,13 @@ public class Settings : MonoBehaviour
 
 		switch(GameManager.manager.mobileControlType)
 		{
-			case 0:
+			case (int)MobileControlType.TILT:
 				text_controls.text = "TILT";
 				break;
-			case 1:
+			case (int)MobileControlType.TOUCH:
 				text_controls.text = "SLIDE";
 				break;
-			case 2:
+			case (int)MobileControlType.BUTTONS:
 				text_controls.text = "BUTTONS";
 				break;
 			default:
@@ -99,13 +99,13 @@ public class Settings : MonoBehaviour
 
 		switch(GameManager.manager.mobileControlType)
 		{
-			case 0:
+			case (int)MobileControlType.TILT:
 				text_controls.text = "TILT";
 				break;
-			case 1:
+			case (int)MobileControlType.TOUCH:
 				text_controls.text = "SLIDE";
 				break;
-			case 2:
+			case (int)MobileControlType.BUTTONS:
 				text_controls.text = "BUTTONS";
 				break;
 			default:

@@ -152,7 +152,7 @@ public class SpaceshipMove : MonoBehaviour {
 		// Check with what type of controls user wants to play
 		switch (GameManager.manager.mobileControlType) {
 			// Tilt
-			case 0:
+			case (int)MobileControlType.TILT:
 				// No thrust by default
 				thrust = 0;
 				
@@ -187,7 +187,7 @@ public class SpaceshipMove : MonoBehaviour {
 				// Tilt sets transform.rotation directly, so turn stays 0 and no torque is added.
 				break;
 			// Touch Slide
-			case 1:
+			case (int)MobileControlType.TOUCH:
 				// Go up only if the right button are pressed
 				thrust = (GameManager.manager.inputRightScreen_button && GameManager.manager.inputRightScreen_button.isPressed) ? 1 : 0;
 				// If game is frozen disable moving upwards
@@ -280,7 +280,7 @@ public class SpaceshipMove : MonoBehaviour {
 				// continues from the last position.
 				break;
 			// Buttons
-			case 2:
+			case (int)MobileControlType.BUTTONS:
 				// Only increase thrust if the button is pressed
 				thrust = 0;	
 				// Check if GameObject is not null and pressed and disable boost tutorial				
@@ -351,16 +351,15 @@ public class SpaceshipMove : MonoBehaviour {
 			thrust = 0;
 			
 		// Check TV control type
-		switch ((int)GameManager.manager.tvControlType) {
-			// Case 0 uses accelerometer tilt, and case 1 uses the horizontal axis as torque.
-			case 0:
+		switch (GameManager.manager.tvControlType) {
+			case TVControlType.TILT:
 				// Do not turn
 				turn = 0;
 				// Steer the lander if the speed is above the threshold
 				if (GameManager.manager.speed >= preventSteerSpeedThreshold)
 					transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0, 0, -Input.acceleration.normalized.x * 150), Time.deltaTime * 2* GameManager.manager.sensitivityLevel);
 				break;
-			case 1:
+			case TVControlType.HORIZONTAL_AXIS:
 				// Horizontal axis
 				turn = (GameManager.manager.speed >= preventSteerSpeedThreshold) ? Input.GetAxisRaw("Horizontal") * GameManager.manager.sensitivityLevel : 0;
 				break;
@@ -403,7 +402,7 @@ public class SpaceshipMove : MonoBehaviour {
 		
 		// The x/y/z components of the quaternion are used here, not an angle. z of 0.8 or more
 		// means a tilt of roughly 106° or more, and that forces a fixed turn back.
-		if ((GameManager.manager.isMobileVersion && GameManager.manager.mobileControlType == 2) || (!GameManager.manager.isMobileVersion)) {
+		if ((GameManager.manager.isMobileVersion && GameManager.manager.mobileControlType == (int)MobileControlType.BUTTONS) || (!GameManager.manager.isMobileVersion)) {
 			if (transform.rotation.z >= 0.8f) {
 				turnAcceleration = 0.6f;
 			} else if (transform.rotation.z <= -0.8f) {
