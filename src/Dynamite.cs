@@ -113,7 +113,6 @@ public class Dynamite : MonoBehaviour {
 				break;
 			case "lander_collider":
 				SpaceshipCollision col = GameManager.manager.ship.GetComponent<SpaceshipCollision>();
-				float distance = (transform.position - hit.transform.position).magnitude;
 				col.gameObject.GetComponent<Rigidbody>().AddExplosionForce(100, transform.position, radius, 0.9f, ForceMode.Impulse);
 				break;
 			case "unbroken_glass":

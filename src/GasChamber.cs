@@ -52,7 +52,6 @@ public class GasChamber : MonoBehaviour {
 				break;
 			case "lander_collider":
 				SpaceshipCollision coll = GameManager.manager.ship.GetComponent<SpaceshipCollision>();
-				float distance = (transform.position - hit.transform.position).magnitude;
 				// Unlike dynamite, a chamber blast damages the ship as well as pushing it, with
 				// four times the impulse.
 				coll.DoDamage(20f, coll.transform.position);

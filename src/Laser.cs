@@ -61,7 +61,7 @@ public class Laser : MonoBehaviour {
 				// The ship is only destroyed when cheats are off and it isn't already destroyed,
 				// so the blast isn't repeated each tick.
 				if((GameManager.manager.cheatMode == false) && hit.rigidbody && !GameManager.manager.shipIsDestroyed && hit.rigidbody.tag == "lander") {
-					SpaceshipCollision col = (SpaceshipCollision)hit.rigidbody.GetComponent(typeof(SpaceshipCollision));
+					SpaceshipCollision col = hit.rigidbody.GetComponent<SpaceshipCollision>();
 					AudioController.Play("laser_blast");
 					col.DestroyShip( hit.rigidbody.transform.position);
 				}
@@ -109,7 +109,7 @@ public class Laser : MonoBehaviour {
 			endEffect.transform.position = hit.point;
 			endEffect.SetActive(true);
 			if((GameManager.manager.cheatMode == false) && hit.rigidbody && hit.rigidbody.tag == "lander") {
-				SpaceshipCollision col = (SpaceshipCollision)hit.rigidbody.GetComponent(typeof(SpaceshipCollision));
+				SpaceshipCollision col = hit.rigidbody.GetComponent<SpaceshipCollision>();
 				AudioController.Play("laser_blast");
 				col.DestroyShip( hit.rigidbody.transform.position);
 			}

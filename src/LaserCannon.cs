@@ -17,8 +17,7 @@ public class LaserCannon : MonoBehaviour {
 		GameObject particleEffect = CFX_SpawnSystem.GetNextObject(p_explosion, true);
 		// The effect takes the cannon's rotation and the separate marker's position.
 		particleEffect.transform.rotation = transform.rotation;
-		Vector3 pos = p_explosion_position.position;
-		particleEffect.transform.position = pos;
+		particleEffect.transform.position = p_explosion_position.position;
 		gameObject.SetActive(false);
 	}
 }

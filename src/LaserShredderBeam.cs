@@ -17,7 +17,7 @@ public class LaserShredderBeam : MonoBehaviour {
 		lineMaterial = lr.material;
 
 		// Beam points straight ahead along local Z, laserSize units long.
-		laserVector = new Vector3(0f, 0 , (float)laserSize); 
+		laserVector = new Vector3(0f, 0 , laserSize); 
 	}
 	
 	void Start () {

@@ -15,7 +15,7 @@ public class LaserShredderTrigger : MonoBehaviour {
 	}
 	void destroyTarget () {
 		if(col == null) return;
-		SpaceshipCollision cc = (SpaceshipCollision)GameManager.manager.ship.GetComponent(typeof(SpaceshipCollision));
+		SpaceshipCollision cc = GameManager.manager.ship.GetComponent<SpaceshipCollision>();
 		AudioController.Play("laser_blast");
 		cc.DestroyShip( col.transform.position ); 
 	}

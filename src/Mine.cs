@@ -151,7 +151,6 @@ public class Mine : MonoBehaviour {
 			case "lander_collider":
 				// The ship is reached through the collider's parent here, not through GameManager.
 				SpaceshipCollision coll = hit.transform.parent.GetComponent<SpaceshipCollision>();
-				float distance = (mineObject.transform.position - hit.transform.position).magnitude;
 				coll.DoDamage(20f, coll.transform.position);
 				hit.transform.parent.GetComponent<Rigidbody>().AddExplosionForce(400, mineObject.transform.position, radius, 0.9f, ForceMode.Impulse);
 				break;

@@ -184,7 +184,6 @@ public class MineNew : MonoBehaviour
                     break;
                 case "lander_collider":
                     SpaceshipCollision coll = GameManager.manager.ship.GetComponent<SpaceshipCollision>();
-                    float distanceSp = (this.transform.position - c.transform.position).magnitude;
                     // Damage is a flat 20 at the ship's own position regardless of distance.
                     coll.DoDamage(20f, coll.transform.position);
 

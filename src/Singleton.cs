@@ -14,7 +14,7 @@ public class Singleton<T> : MonoBehaviour where T : UnityEngine.Object
             {
                 // The instance is found by type on first access and cached. A destroyed instance
                 // compares as null, so a later access searches again.
-                s_instance = (T)FindObjectOfType(typeof(T));
+                s_instance = FindObjectOfType<T>();
                 return s_instance;
             }
             return s_instance;

@@ -182,7 +182,7 @@ public class SpaceshipCollision : MonoBehaviour
 		spaceshipMove.Reset ();
 		GameManager.manager.ResetToCheckpoint (3f);
 
-		replacementShip = (GameObject)Instantiate (shipPieces, transform.position, transform.rotation);
+		replacementShip = Instantiate (shipPieces, transform.position, transform.rotation);
 
 		foreach (Transform item in replacementShip.transform) {
 			if (item.gameObject.GetComponent<Rigidbody> () == null) {
