@@ -167,18 +167,6 @@ public class SmoothFollow : MonoBehaviour
 
 
             }
-            else
-            {
-                Vector3 pos = transform.position;
-                pos.z = 100;
-            }
-        }
-        else
-        {
-            Vector3 pos = transform.position;
-            pos.z = 100;
-
-            pos.y -= 10f;
         }
     }
 }
